@@ -415,18 +415,18 @@ namespace LoadHalo2MapC
                 H2LoneIDCount = 1;
                 H2ReflexiveCount = 1;
 
-                //Create our BinaryReader
+                //Create our BinaryReader, ASCII so that each byte reads as exactly one char
                 BinaryReader H2MapBR = new BinaryReader(
                     new FileStream(MapLocation,
                     FileMode.Open,
                     FileAccess.Read,
-                    FileShare.Read));
+                    FileShare.Read), System.Text.Encoding.ASCII);
 
                 ////SCAN FOR DEPENDACYS AND LONE ID's////
                 H2MapBR.BaseStream.Position = TagMetaOffset;
                 // Each step reads 8 bytes (class and ID) but moves only 4, so the windows overlap
-                // and the last step reads 4 bytes past the meta's end.
-                for (int i = 0; i <= TagMetaSize - 4; i += 4)
+                // and the last step reads the meta's last 8 bytes.
+                for (int i = 0; i <= TagMetaSize - 8; i += 4)
                 {
                     H2MapBR.BaseStream.Position = TagMetaOffset + i;
                     //Read the Abytes
@@ -471,9 +471,9 @@ namespace LoadHalo2MapC
                             ABytes != H2Tag[j].TagClass &&
                             H2Tag[j].TagPath != null)
                         {
-                            // Position - 8 is the word before the ID, not the ID itself, because
-                            // the reader sits just past the ID.
-                            this.H2LoneID[H2LoneIDCount].OffsetFound = H2MapBR.BaseStream.Position - 8;
+                            // Position - 4 is the file offset of the ID itself, because the reader
+                            // sits just past the ID.
+                            this.H2LoneID[H2LoneIDCount].OffsetFound = H2MapBR.BaseStream.Position - 4;
                             this.H2LoneID[H2LoneIDCount].TagID = ID;
                             this.H2LoneID[H2LoneIDCount].TagClass = H2Tag[j].TagClass;
                             this.H2LoneID[H2LoneIDCount].TagPath = H2Tag[j].TagPath;
@@ -493,7 +493,7 @@ namespace LoadHalo2MapC
                 H2MapBR.BaseStream.Position = TagMetaOffset;
                 // In this pass every word is treated as a possible pointer: after removing
                 // mapMagic, any value inside [TagMetaOffset, TagMetaOffset + TagMetaSize] counts.
-                // With magic 0x4FD000 and meta at 0x3000 of size 0x200, the word 0x4FD100 gives
+                // With magic 0x4FD000 and meta at 0x3000 of size 0x200, the word 0x500100 gives
                 // 0x3100 and is a hit.
                 for (int i = 0; i <= TagMetaSize - 4; i += 4)
                 {
