@@ -52,8 +52,8 @@ namespace LoadHalo2MapC
             /// </summary>
             public void LoadH2Map()
             {
-                //Open the Map for reading
-                BinaryReader H2MapBR = new BinaryReader(
+                //Open the Map for reading, disposed when the method ends even if a read throws
+                using BinaryReader H2MapBR = new BinaryReader(
                     new FileStream(MapLocation,
                     FileMode.Open,
                     FileAccess.Read,
@@ -73,7 +73,8 @@ namespace LoadHalo2MapC
                 H2MapBR.BaseStream.Position = 0x198;
                 char mapNamex;
                 // This reads chars with the reader's default UTF-8 decoding until a zero char,
-                // appending to any existing mapName.
+                // starting from an empty mapName so that a second load doesn't append to the first.
+                mapName = "";
                 while ((mapNamex = H2MapBR.ReadChar()) != 0)
                     mapName += mapNamex;
 
@@ -415,8 +416,9 @@ namespace LoadHalo2MapC
                 H2LoneIDCount = 1;
                 H2ReflexiveCount = 1;
 
-                //Create our BinaryReader, ASCII so that each byte reads as exactly one char
-                BinaryReader H2MapBR = new BinaryReader(
+                //Create our BinaryReader, ASCII so that each byte reads as exactly one char, disposed
+                //when the method ends even if a read throws
+                using BinaryReader H2MapBR = new BinaryReader(
                     new FileStream(MapLocation,
                     FileMode.Open,
                     FileAccess.Read,
@@ -495,7 +497,7 @@ namespace LoadHalo2MapC
                 // mapMagic, any value inside [TagMetaOffset, TagMetaOffset + TagMetaSize] counts.
                 // With magic 0x4FD000 and meta at 0x3000 of size 0x200, the word 0x500100 gives
                 // 0x3100 and is a hit.
-                for (int i = 0; i <= TagMetaSize - 4; i += 4)
+                for (int i = 4; i <= TagMetaSize - 4; i += 4)
                 {
                     H2MapBR.BaseStream.Position = TagMetaOffset + i;
                     //Read the Pointer
@@ -505,8 +507,8 @@ namespace LoadHalo2MapC
                     {
                         //Locate the reflexive chunk count
                         H2MapBR.BaseStream.Position = TagMetaOffset + i - 4;
-                        // The chunk count is the word before the pointer. At i = 0 it is read from
-                        // the 4 bytes just before this tag's meta.
+                        // The chunk count is the word before the pointer, so the pass starts at
+                        // i = 4 and the count is always read from inside this tag's meta.
                         int ReflexiveCount = H2MapBR.ReadInt32();
                         //Now Output to this.H2Reflexive
                         this.H2Reflexive[H2ReflexiveCount].Location = TagMetaOffset + i - 4;
